@@ -12,7 +12,7 @@ namespace mqtt_test3
 			
 			//this is the hostname of the broker we are connecting to
 			//alternativley we could use an ip address
-			string url = "io.adafruit.com";
+			string url = args.Length > 0 ? args[0] : "io.adafruit.com";
 
 			Console.WriteLine("Hello, World!");
 			//instantiate a new client using our url as an argument
